@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Concurrent;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
@@ -18,6 +19,11 @@ namespace Tests
         {
             var served = new byte[300000];
             new Random(1).NextBytes(served);
+            var gzipped = new MemoryStream();
+            using (var gzip = new GZipStream(gzipped, CompressionMode.Compress, true))
+            {
+                gzip.Write(served);
+            }
             // Ask the system for a free port, then let the listener take it.
             var probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
@@ -33,8 +39,15 @@ namespace Tests
                     var context = listener.GetContext();
                     if (context.Request.Url.AbsolutePath == "/file")
                     {
-                        context.Response.ContentLength64 = served.Length;
-                        context.Response.OutputStream.Write(served, 0, served.Length);
+                        // Like a real server, send gzip to a client that asks for it.
+                        var body = served;
+                        if (context.Request.Headers["Accept-Encoding"]?.Contains("gzip") == true)
+                        {
+                            body = gzipped.ToArray();
+                            context.Response.AddHeader("Content-Encoding", "gzip");
+                        }
+                        context.Response.ContentLength64 = body.Length;
+                        context.Response.OutputStream.Write(body, 0, body.Length);
                     }
                     else
                     {
@@ -57,6 +70,7 @@ namespace Tests
                 var failed = new ManualResetEventSlim();
                 Download.File("http://127.0.0.1:" + port + "/missing", location, _ => { }, failed.Set);
                 Assert.True(failed.Wait(TimeSpan.FromSeconds(30)));
+                Assert.False(File.Exists(location));
             }
             finally
             {
