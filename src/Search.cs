@@ -35,9 +35,9 @@ namespace League_Sandbox_Auto_Setup.Util
                 }
                 try
                 {
-                    var next = Directory.GetDirectories(path);
+                    var subfolders = Directory.GetDirectories(path);
                     // Subfolders are pushed in order, so the last one listed is searched first.
-                    for (var i = 0; i < next.Length; i++) pending.Push(next[i]);
+                    for (var i = 0; i < subfolders.Length; i++) pending.Push(subfolders[i]);
                 }
                 catch
                 {
